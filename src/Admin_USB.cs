@@ -6,7 +6,6 @@ using System.Windows;
 using System.Windows.Forms;
 using System.Windows.Input;
 using MELSALIX.Helper;
-using MELSALIX.Helper.Resources.Strings;
 using MELSALIX.Properties;
 using MELSALIX.ViewModel;
 using HidSharp;
@@ -39,6 +38,7 @@ namespace MELSALIX
         public ICommand Button_Test_Flash_2 { get; }
 
         public ICommand Button_init_PSM { get; }
+        public ICommand Button_Set_PID { get; }
 
         public Admin_USB(MainViewModel _vm)
         {
@@ -59,6 +59,13 @@ namespace MELSALIX
             Button_init_Clarion_XC_7420 = new RelayCommand(Execute_Button_init_Clarion_XC_7420);
             Button_init_Clarion_XC_7520 = new RelayCommand(Execute_Button_init_Clarion_XC_7520);
             Button_init_UBuy_4x6 = new RelayCommand(Execute_Button_init_UBuy_6x6);
+            Button_Set_PID = new RelayCommand(Execute_Set_PID);
+        }
+
+        private void Execute_Set_PID(object obj)
+        {
+            if (!Set_PID(New_Product_ID))
+                MessageBox.Show("Could not write the product ID", "Error");
         }
 
         private void Execute_Button_Test_Flash_1(object obj)
@@ -227,6 +234,7 @@ namespace MELSALIX
                     Utils.Write_Log_file("Open_Settings_From_Disk(profile_2) failed.");
                     Utils.Close_Factory_Log();
                     var _msg = $"Open_Settings_From_Disk({profile_2_path} failed";
+                    MessageBox.Show(_msg, "Error");
                     return false;
                 }
 
@@ -248,6 +256,7 @@ namespace MELSALIX
                         Utils.Write_Log_file("Open_Settings_From_Disk(profile_3) failed.");
                         Utils.Close_Factory_Log();
                         var _msg = $"Open_Settings_From_Disk({profile_3_path} failed";
+                        MessageBox.Show(_msg, "Error");
                         return false;
                     }
 
@@ -267,6 +276,7 @@ namespace MELSALIX
                     {
                         Utils.Write_Log_file("Open_Settings_From_Disk(profile_4) failed.");
                         var _msg = $"Open_Settings_From_Disk({profile_4_path} failed";
+                        MessageBox.Show(_msg, "Error");
                         Utils.Close_Factory_Log();
                         return false;
                     }
@@ -321,9 +331,9 @@ namespace MELSALIX
             if (!USB.Connected)
             {
                 MessageBox.Show ("USB is not connected", "Error");
+                Write_Log_file("Execute_Button_Erase_Flash - USB not connected");
+                return;
             }
-
-            Write_Log_file("Execute_Button_Erase_Flash - USB not connected");
 
             Mouse.OverrideCursor = Cursors.Wait;
             

@@ -91,8 +91,12 @@ namespace MELSALIX
 
         #endregion
         #region I2C
+        /// <summary>
+        /// Sends the current I2C data again, through the I2C_Data setter.
+        /// </summary>
         public void Execute_Button_Send_I2C(object obj)
         {
+            I2C_Data = I2C_Data;
         }
 
         string _debug_string = "Status";
@@ -399,6 +403,7 @@ namespace MELSALIX
                 {
                     System.Windows.MessageBox.Show(string.Format("Line: {0}, StartAddress {1:X4}", lineNumber, startAddress) + ex.Message);
                     Mouse.OverrideCursor = null;
+                    return false;
                 }
 
                 Mouse.OverrideCursor = null;
@@ -407,9 +412,9 @@ namespace MELSALIX
             {
                 System.Windows.MessageBox.Show(ex.Message);
                 Mouse.OverrideCursor = null;
+                return false;
             }
-            // This completion text and the 0x13 command run even after a caught exception, so the
-            // method returns true in that case too.
+            // The completion text and the 0x13 command follow only a run without failure.
             TextViewer += "\nProgramming complete!\n";
             data[0] = 0x00;
             data[1] = 0xA5;
@@ -472,7 +477,7 @@ namespace MELSALIX
             data[7] = (byte)(EndAddress >> 24);
             data[8] = (byte)(EndAddress >> 16);
             data[9] = (byte)(EndAddress >> 8);
-            data[10] = (byte)(StartAddress);
+            data[10] = (byte)(EndAddress);
             data[11] = 0;
             data[12] = (byte)Count;
             // The payload starts at offset 13, so Count must not exceed 52 to fit the 65-byte
@@ -593,8 +598,8 @@ namespace MELSALIX
             {
                 if (Utils.WorkingImage[address] != data_a[address])
                 {
-                    // The line number shown is address / 8, matching the rows listed above.
-                    DarkMessageBox.Show(string.Format("Data error at address {0:x4}, line {1}", address, address / width));
+                    // Rows are numbered from 1, so the row listing this address is address / 8 + 1.
+                    DarkMessageBox.Show(string.Format("Data error at address {0:x4}, line {1}", address, address / width + 1));
                     return;
                 }
             }
@@ -751,9 +756,17 @@ namespace MELSALIX
             }
         }
 
+        /// <summary>
+        /// Tells the unit to jump to its bootloader (0xDD), as program_from_local does.
+        /// </summary>
         private void Execute_Start_Bootloader(object obj)
         {
-
+            byte[] data = new byte[65];
+            data[0] = 0x00;
+            data[1] = 0xA5;
+            data[2] = 0xDD;
+            if (USB.Write(ref data))
+                TextViewer = "\nWaiting to enter bootloader..\n";
         }
 
         private void Execute_Start_Remote(object obj)

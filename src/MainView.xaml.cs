@@ -197,7 +197,7 @@ namespace MELSALIX
         }
 
         /// <summary>
-        /// Stored profile recall is only for product ID 20 with no device connected.
+        /// Stored profile recall is only for product ID 20 with a device connected.
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
@@ -205,7 +205,7 @@ namespace MELSALIX
             USB.Get_ID(out vid, out pid);
             if (pid != 20)
                 return;
-            if (USB.Connected == false)
+            if (USB.Connected)
             {
                 // Values outside 0 to 3 recall nothing.
                 switch (Properties.Settings.Default.Last_Profile)

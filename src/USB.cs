@@ -262,6 +262,7 @@ namespace MELSALIX
             try
             {
                 vm.product_selector.Hid_Stream.Write(array);
+                vm.packets.Log("W", array);
                 return true;
             }
             catch (Exception)
@@ -277,6 +278,7 @@ namespace MELSALIX
             try
             {
                 byte[] buffer = vm.product_selector.Hid_Stream.Read();
+                vm.packets.Log("R", buffer);
                 return buffer;
             }
             catch

@@ -1,4 +1,5 @@
 using MELSALIX.Properties;
+using System;
 using System.ComponentModel;
 using System.Windows;
 
@@ -34,6 +35,21 @@ namespace MELSALIX.Helper
         {
             reallyClose = true;
             this.Close();
+        }
+
+        const int MAX_PACKETS = 1000;
+
+        /// <summary>
+        /// Lists a report written (W) or read (R) in hex while the window is shown.
+        /// </summary>
+        internal void Log(string direction, byte[] report)
+        {
+            if (!IsVisible || report == null)
+                return;
+            if (list_packets.Items.Count == MAX_PACKETS)
+                list_packets.Items.RemoveAt(0);
+            list_packets.Items.Add(direction + " " + BitConverter.ToString(report).Replace('-', ' '));
+            list_packets.ScrollIntoView(list_packets.Items[list_packets.Items.Count - 1]);
         }
 
 

@@ -235,6 +235,7 @@ namespace MELSALIX.Helper
                 return;
             }
             Save_Settings_To_Disk(Properties.Settings.Default.LastFile);
+            Utils.IsDirty = false;
         }
 
         private void Save_Settings_To_Disk(string path)
@@ -349,6 +350,7 @@ namespace MELSALIX.Helper
             }
             else
             {
+                Mouse.OverrideCursor = null;
                 return false;
             }
             if (decompressed != null)
@@ -380,7 +382,7 @@ namespace MELSALIX.Helper
             }
             else
             {
-                ExpressionDark.DarkMessageBox.Show(string.Format("Could not open {0}", profile));
+                ExpressionDark.DarkMessageBox.Show(string.Format("Could not open {0}", profile + 1));
             }
 
             int attenuation;

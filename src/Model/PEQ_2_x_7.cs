@@ -1,7 +1,9 @@
 using MELSALIX.Helper;
 using System;
+using System.Diagnostics;
 using System.Linq;
 using System.Windows;
+using System.Windows.Input;
 using MELSALIX.ViewModel;
 
 namespace MELSALIX.Model
@@ -15,10 +17,17 @@ namespace MELSALIX.Model
         internal double[,] freq = new double[2,7];
         internal double[,] q = new double[2,7];
 
+        public ICommand Button_Flat { get; }
+        public ICommand Button_Default_Freq { get; }
+        public ICommand Button_Default_Q { get; }
+
         public PEQ_2_x_7(MainViewModel _vm)
         {
             vm = _vm;
             Name = "PEQ";
+            Button_Flat = new RelayCommand(obj => Flat());
+            Button_Default_Freq = new RelayCommand(obj => Default_Freq());
+            Button_Default_Q = new RelayCommand(obj => Default_Q());
 
             // set default slider values : upper band frequences are higher
             for (int i = 0; i != 7; i++)
@@ -1205,7 +1214,9 @@ namespace MELSALIX.Model
             // The band's start address, a length of five words and the packed bytes are handed to
             // the device loader. The address table must be filled by Set_Addresses first, or every
             // band writes to address 0.
+            Stopwatch transfer = Stopwatch.StartNew();
             Utils.SafeLoad_Addr_Data_M(address[channel,band], 5, values, true);
+            Utils.mainview.performance.Time_2 = transfer.Elapsed.TotalMilliseconds;
 
             // The response is recomputed after every band write, so a full Update triggers
             // fourteen recomputations.

@@ -1,7 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using MELSALIX.Plot.Interfaces;
-using SciChart.Charting.Visuals.Annotations;
+using SciChart.Charting.Model.DataSeries;
 
 namespace MELSALIX.Plot.Controls
 {
@@ -17,6 +16,16 @@ namespace MELSALIX.Plot.Controls
         public PlotControl()
         {
             InitializeComponent();
+        }
+
+        /// <summary>
+        /// Shows one channel's response (dB at each frequency) on its line series.
+        /// </summary>
+        internal void Set_Response(int channel, double[] frequencies, double[] dB)
+        {
+            var data = new XyDataSeries<double, double>(0);
+            data.Append(frequencies, dB);
+            sciChartSurface.RenderableSeries[channel].DataSeries = data;
         }
     }
 }
