@@ -3,7 +3,6 @@ using System;
 using System.Diagnostics;
 using System.Linq;
 using System.Windows;
-using System.Windows.Input;
 using MELSALIX.ViewModel;
 
 namespace MELSALIX.Model
@@ -17,17 +16,10 @@ namespace MELSALIX.Model
         internal double[,] freq = new double[2,7];
         internal double[,] q = new double[2,7];
 
-        public ICommand Button_Flat { get; }
-        public ICommand Button_Default_Freq { get; }
-        public ICommand Button_Default_Q { get; }
-
         public PEQ_2_x_7(MainViewModel _vm)
         {
             vm = _vm;
             Name = "PEQ";
-            Button_Flat = new RelayCommand(obj => Flat());
-            Button_Default_Freq = new RelayCommand(obj => Default_Freq());
-            Button_Default_Q = new RelayCommand(obj => Default_Q());
 
             // set default slider values : upper band frequences are higher
             for (int i = 0; i != 7; i++)

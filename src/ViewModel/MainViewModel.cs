@@ -52,6 +52,9 @@ namespace MELSALIX.ViewModel
         public ICommand Button_Open_Panel_Meters { get; }
         public ICommand Button_Close_All_Meters { get; }
         public ICommand Button_Open_Uploader { get; }
+        public ICommand Button_Flat { get; }
+        public ICommand Button_Default_Freq { get; }
+        public ICommand Button_Default_Q { get; }
 
         public MainViewModel(MainView _mv)
         {
@@ -88,6 +91,9 @@ namespace MELSALIX.ViewModel
             Button_Open_Panel_Meters = new RelayCommand(Execute_Open_Panel_Meters);
             Button_Close_All_Meters = new RelayCommand(Execute_Close_All_Meters_Commnd);
             Button_Open_Uploader = new RelayCommand(Execute_Open_Uploader);
+            Button_Flat = new RelayCommand(Execute_Flat);
+            Button_Default_Freq = new RelayCommand(Execute_Default_Freq);
+            Button_Default_Q = new RelayCommand(Execute_Default_Q);
 
             // Admin_USB is not a public part of this view model, so its panels get it from here.
             mv.DataContext = this;
@@ -128,13 +134,15 @@ namespace MELSALIX.ViewModel
             }
         }
 
-        Visibility _debugger_visibility = Visibility.Collapsed;
+        // Kept as a bool: a field of a WPF value type would make this class unloadable where WPF
+        // is missing, as in the tests on Linux, which build PEQ_2_x_7 and CascadedCrossover.
+        bool _debugger_visible;
         public Visibility Debugger_Visibility
         {
-            get => _debugger_visibility;
+            get => _debugger_visible ? Visibility.Visible : Visibility.Collapsed;
             set
             {
-                _debugger_visibility = value;
+                _debugger_visible = value == Visibility.Visible;
                 OnPropertyChanged("Debugger_Visibility");
             }
         }
@@ -391,6 +399,24 @@ namespace MELSALIX.ViewModel
         private void Execute_Open_Uploader(object obj)
         {
             new PSC_Uploader(firmware).Show();
+        }
+
+        /// <summary>
+        /// The EQ tab buttons pass their PEQ_2_x_7 as the command parameter.
+        /// </summary>
+        private void Execute_Flat(object obj)
+        {
+            ((PEQ_2_x_7)obj).Flat();
+        }
+
+        private void Execute_Default_Freq(object obj)
+        {
+            ((PEQ_2_x_7)obj).Default_Freq();
+        }
+
+        private void Execute_Default_Q(object obj)
+        {
+            ((PEQ_2_x_7)obj).Default_Q();
         }
     }
 }
