@@ -68,8 +68,13 @@ namespace MELSALIX.Model
                 Selection_Int = ProductList.Count - 1;
         }
 
+        /// <summary>
+        /// Forgets the products; their streams are closed, as every scan opens them again.
+        /// </summary>
         public void Clear_Products()
         {
+            foreach (Product product in ProductList)
+                product.Hid_Stream?.Close();
             ProductList.Clear();
             _selection_int = -1;
         }
