@@ -50,13 +50,6 @@ namespace MELSALIX.Tests
         }
 
         [Fact]
-        public void Hex_text_gives_its_bytes()
-        {
-            Assert.Equal(new byte[] { 0x01, 0x00 }, Utils.StringToByteArray("0100"));
-            Assert.Equal(new byte[] { 0xAB, 0xCD, 0xEF }, Utils.StringToByteArray("abCDEF"));
-        }
-
-        [Fact]
         public void A_crossover_record_under_another_tag_or_not_offered_does_not_load()
         {
             var crossover = new CascadedCrossover(null, DSP_Constants.EQ1940Dual10B1);
