@@ -41,7 +41,7 @@ namespace MELSALIX.Helper
 
         static StreamWriter factory_log;
 
-        static byte[] New_Report(byte command)
+        internal static byte[] New_Report(byte command)
         {
             byte[] report = new byte[Constants.PACKET_SIZE];
             report[0] = Constants.CMD_REPORT_ID;
@@ -59,7 +59,7 @@ namespace MELSALIX.Helper
             report[7] = (byte)length;
         }
 
-        static bool Acknowledged()
+        internal static bool Acknowledged()
         {
             byte error_code;
             return USB.GetAck2(out error_code) == USB.Errors.OK;

@@ -30,9 +30,10 @@ namespace MELSALIX.Model
             set
             {
                 _temporary_mute = value;
+                byte[] word = Utils.FloatToByteArray(value ? 0 : 1);
                 byte[] words = new byte[24];
                 for (int i = 0; i != 6; i++)
-                    Utils.FloatToByteArray(value ? 0 : 1).CopyTo(words, 4 * i);
+                    word.CopyTo(words, 4 * i);
                 Utils.SafeLoad_Addr_Data_M(DSP_Constants.MuteNoSlewAlg1mute, 6, words, false);
                 OnPropertyChanged("Temporary_Mute");
             }

@@ -55,13 +55,11 @@ namespace MELSALIX.Model
         // acknowledges.
         void Send_Levels()
         {
-            byte[] report = new byte[Constants.PACKET_SIZE];
-            report[1] = Constants.CMD_START;
-            report[2] = Constants.CMD_UPDATE_REMOTE_VOLUME;
+            byte[] report = Utils.New_Report(Constants.CMD_UPDATE_REMOTE_VOLUME);
             report[3] = (byte)(sbyte)Math.Round(_lower_level);
             report[4] = (byte)(sbyte)Math.Round(_upper_level);
             if (USB.Write(ref report))
-                USB.GetAck2(out byte error_code);
+                Utils.Acknowledged();
         }
 
         public void Save_Remote(int profile)
@@ -92,12 +90,10 @@ namespace MELSALIX.Model
         // unit acknowledges.
         public void Select_Remote(int profile)
         {
-            byte[] report = new byte[Constants.PACKET_SIZE];
-            report[1] = Constants.CMD_START;
-            report[2] = Constants.CMD_SET_REMOTE_IMAGE;
+            byte[] report = Utils.New_Report(Constants.CMD_SET_REMOTE_IMAGE);
             report[3] = (byte)profile;
             if (USB.Write(ref report))
-                USB.GetAck2(out byte error_code);
+                Utils.Acknowledged();
         }
     }
 }
