@@ -22,7 +22,7 @@ namespace MELSALIX
         /// <summary>
         /// In the order of Value_Lookup's blocks.
         /// </summary>
-        public enum Damping { Bessel, Butterworth, Minus_3_5_dB, Minus_6_dB, Minus_9_dB, Minus_12_dB, Minus_15_dB, Linkwitz_Riley };
+        public enum Damping { Bessel, Linkwitz_Riley, Minus_3_5_dB, Minus_6_dB, Minus_9_dB, Minus_12_dB, Minus_15_dB, Butterworth };
 
         internal const int STAGES = 4;
 
@@ -62,7 +62,7 @@ namespace MELSALIX
 
         public List<string> Damping_List { get; } = new List<string>
         {
-            "Bessel", "Butterworth", "-3.5 dB", "-6 dB", "-9 dB", "-12 dB", "-15 dB", "Linkwitz-Riley"
+            "Bessel", "Linkwitz-Riley", "-3.5 dB", "-6 dB", "-9 dB", "-12 dB", "-15 dB", "Butterworth"
         };
 
         public string Header => "#" + Name + ",High_Pass,Frequency,Slope,Damping,;\r";

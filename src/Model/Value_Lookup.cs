@@ -26,7 +26,7 @@ namespace MELSALIX.Model
               { 1.0000,  1.0000,  1.0000, 1.0000 }
             },
 
-            { {-1.0000, -1.0000, -1.0000, -1.0000},      //Butterworth
+            { {-1.0000, -1.0000, -1.0000, -1.0000},      //Linkwitz-Riley
               { 1.0000,  1.0000,  1.0000,  1.0000 },
               {-1.0000, -1.0000, -1.0000, -1.0000 },
               { 1.0000,  1.0000,  1.0000,  1.0000 },
@@ -86,7 +86,7 @@ namespace MELSALIX.Model
               { 2.1310,  1.5080,  1.1550,  1.0160 }
             },
 
-            {  {1.0000,  1.0000,  1.0000, 1.0000 },         //Linkwitz-Riley
+            {  {1.0000,  1.0000,  1.0000, 1.0000 },         //Butterworth
               { 1.0000,  1.0000,  1.0000,  1.0000 },
               { 1.0000,  1.0000,  1.0000, 1.0000 },
               { 1.0000,  1.0000,  1.0000,  1.0000 },
@@ -99,7 +99,7 @@ namespace MELSALIX.Model
 
         /// <summary>
         /// Same [damping, slope, stage] layout as FMod, and it must stay aligned with FMod row for
-        /// row. The Bessel and Linkwitz-Riley blocks here hold identical values.
+        /// row. The Bessel and Butterworth blocks here hold identical values.
         /// </summary>
         internal double[,,] QMod = new double[,,]
         {
@@ -113,7 +113,7 @@ namespace MELSALIX.Model
               { 0.5098,  0.6013,  0.9000,  2.5630 }
             },
 
-            {  { -1.0000, -1.0000, -1.0000, -1.0000 },      //Butterworth
+            {  { -1.0000, -1.0000, -1.0000, -1.0000 },      //Linkwitz-Riley
               { 0.5000,  1.0000,  1.0000,  1.0000 },
               { -1.0000, -1.0000, -1.0000, -1.0000 },
               { 0.7071,  0.7071,  1.0000,  1.0000 },
@@ -174,7 +174,7 @@ namespace MELSALIX.Model
               { 0.5498,  0.9162,  1.7906,  5.7978 }
             },
 
-            {  { 1.0000,  1.0000,  1.0000,  1.0000 },      //Linkwitz-Riley
+            {  { 1.0000,  1.0000,  1.0000,  1.0000 },      //Butterworth
               { 0.7070,  1.0000,  1.0000,  1.0000 },
               { 1.0000,  1.0000,  1.0000,  1.0000 },
               { 0.5412,  1.3070,  1.0000,  1.0000 },

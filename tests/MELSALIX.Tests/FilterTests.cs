@@ -51,9 +51,14 @@ namespace MELSALIX.Tests
 
         static double[] Crossover_dB(bool high_pass, double f, CascadedCrossover.Slopes slope, params double[] at)
         {
+            return Crossover_dB(high_pass, f, CascadedCrossover.Damping.Bessel, slope, at);
+        }
+
+        static double[] Crossover_dB(bool high_pass, double f, CascadedCrossover.Damping damping, CascadedCrossover.Slopes slope, params double[] at)
+        {
             double[] fmod = new double[4];
             double[] qmod = new double[4];
-            new Value_Lookup().Get_Filter_Values(CascadedCrossover.Damping.Bessel, slope, ref fmod, ref qmod);
+            new Value_Lookup().Get_Filter_Values(damping, slope, ref fmod, ref qmod);
             double[][] stages = CascadedCrossover.Calc_Stages(high_pass, f, slope, fmod, qmod);
             return at.Select(x => stages.Sum(stage => ComputeResponse.Biquad_dB(stage, x))).ToArray();
         }
@@ -70,6 +75,17 @@ namespace MELSALIX.Tests
             double[] high = Crossover_dB(true, 4000, slope, 20000, 250, 125);
             Assert.Equal(0, high[0], 0);
             Assert.InRange(high[1] - high[2], per_octave - 1.5, per_octave + 1.5);
+        }
+
+        [Fact]
+        public void Linkwitz_Riley_is_6_dB_down_at_the_crossover_frequency_and_Butterworth_3_dB()
+        {
+            var lr = CascadedCrossover.Damping.Linkwitz_Riley;
+            var bw = CascadedCrossover.Damping.Butterworth;
+            Assert.Equal(-6.02, Crossover_dB(false, 1000, lr, CascadedCrossover.Slopes.dB_24, 1000)[0], 1);
+            Assert.Equal(-6.02, Crossover_dB(true, 1000, lr, CascadedCrossover.Slopes.dB_12, 1000)[0], 1);
+            Assert.Equal(-3.01, Crossover_dB(false, 1000, bw, CascadedCrossover.Slopes.dB_24, 1000)[0], 1);
+            Assert.Equal(-3.01, Crossover_dB(true, 1000, bw, CascadedCrossover.Slopes.dB_18, 1000)[0], 1);
         }
 
         [Fact]

@@ -54,14 +54,14 @@ namespace MELSALIX.Tests
         {
             var crossover = new CascadedCrossover(null, DSP_Constants.EQ1940Dual10B1);
             string record = crossover.Serialize.TrimEnd(';', '\r');
-            Assert.StartsWith("Crossover,True,100.0,3,7,", record);
+            Assert.StartsWith("Crossover,True,100.0,3,1,", record);
 
             crossover.Name = "Forced_Broken";
             string broken = crossover.Serialize.TrimEnd(';', '\r');
             Assert.Throws<Exception>(() => crossover.Serialize = broken);
 
-            Assert.False(crossover.Offered(CascadedCrossover.Damping.Butterworth, CascadedCrossover.Slopes.dB_6));
-            Assert.True(crossover.Offered(CascadedCrossover.Damping.Butterworth, CascadedCrossover.Slopes.dB_12));
+            Assert.False(crossover.Offered(CascadedCrossover.Damping.Linkwitz_Riley, CascadedCrossover.Slopes.dB_6));
+            Assert.True(crossover.Offered(CascadedCrossover.Damping.Linkwitz_Riley, CascadedCrossover.Slopes.dB_12));
             Assert.Throws<Exception>(() => crossover.Serialize = "Crossover,True,100.0,0,1,");
             Assert.Throws<IndexOutOfRangeException>(() => crossover.Serialize = "Crossover,True,100.0");
         }
