@@ -212,7 +212,7 @@ namespace MELSALIX
                 return false;
             }
             byte[] data = new byte[65];
-            int b = USB.Find_First2(USB.Check_Devices(0x247f));
+            int b = USB.Find_First2(USB.Check_Devices(LocalConstants.ZentevoVendorID));
             mv.BringIntoView();
             mv.Focus();
             System.Windows.Forms.Application.DoEvents();
@@ -243,33 +243,33 @@ namespace MELSALIX
                         return true;
                     }
                 }
-                if (!programFromLocalDEC(path))
-                {
-                    return false;
-                }
-
-                if (!Simulate)
-                {
-                    // After programming the unit is told to reset and given five seconds before it
-                    // is searched for again.
-                    Force_Bootloader_Reset();
-                    System.Threading.Thread.Sleep(5000);
-                    b = vm.Check_Connected(true, true);
-                    // A result below 6 after the reset means the unit did not come back, and the
-                    // timer stays stopped.
-                    if (b < 6)
-                    {
-                        TextViewer += "\nCould not re-connect\nPlease restart this application.\n";
-                    }
-                    else
-                    {
-                        TextViewer += "\nDone.\n";
-                        vm.timer.Start();
-                    }
-                }
-
-
             }
+            if (!programFromLocalDEC(path))
+            {
+                return false;
+            }
+
+            if (!Simulate)
+            {
+                // After programming the unit is told to reset and given five seconds before it
+                // is searched for again.
+                Force_Bootloader_Reset();
+                System.Threading.Thread.Sleep(5000);
+                b = vm.Check_Connected(true, true);
+                // A result below 6 after the reset means the unit did not come back, and the
+                // timer stays stopped.
+                if (b < 6)
+                {
+                    TextViewer += "\nCould not re-connect\nPlease restart this application.\n";
+                }
+                else
+                {
+                    TextViewer += "\nDone.\n";
+                    vm.timer.Start();
+                }
+            }
+            else
+                vm.timer.Start();
             return true;
         }
 
@@ -522,7 +522,7 @@ namespace MELSALIX
 
         private void Execute_Button_Update_Product_List(object obj = null)
         {
-            USB.Find_First2(USB.Check_Devices(0x247f));
+            USB.Find_First2(USB.Check_Devices(LocalConstants.ZentevoVendorID));
         }
 
         int _flash_hex_profile;
