@@ -36,6 +36,7 @@ namespace MELSALIX.Model
     {
         MainViewModel vm;
         int _selection_int = -1;
+        string _friendly_name = "";
 
         public ProductSelector(MainViewModel _vm)
         {
@@ -69,10 +70,12 @@ namespace MELSALIX.Model
         }
 
         /// <summary>
-        /// Forgets the products; their streams are closed, as every scan opens them again.
+        /// Forgets the products; their streams are closed, as every scan opens them again. The
+        /// shown friendly name is kept until a product is selected again.
         /// </summary>
         public void Clear_Products()
         {
+            _friendly_name = Friendly_Name;
             foreach (Product product in ProductList)
                 product.Hid_Stream?.Close();
             ProductList.Clear();
@@ -95,7 +98,7 @@ namespace MELSALIX.Model
 
         public string Friendly_Name
         {
-            get => Selected == null ? "" : Selected.Name;
+            get => Selected == null ? _friendly_name : Selected.Name;
             set
             {
                 if (Selected != null)
@@ -141,6 +144,7 @@ namespace MELSALIX.Model
             }
             OnPropertyChanged("PID");
             OnPropertyChanged("Document_Folder");
+            vm.mv.admin_usb?.OnPropertyChanged("label_expected_PID");
         }
     }
 }
