@@ -148,6 +148,7 @@ namespace MELSALIX.Helper
                     }
                     Mouse.OverrideCursor = mouse_image;
                     Utils.IsDirty = true;
+                    vm.mutes.Temporary_Mute = false;
                     vm.Mute_All_Content = "Mute All";
                     vm.OnPropertyChanged("Mute_All_Content");
                 }
@@ -170,6 +171,7 @@ namespace MELSALIX.Helper
                     Properties.Settings.Default.LastFile = fileopen.FileName;
                 }
                 Mouse.OverrideCursor = mouse_image;
+                vm.mutes.Temporary_Mute = false;
                 vm.Mute_All_Content = "Mute All";
                 vm.OnPropertyChanged("Mute_All_Content");
 
