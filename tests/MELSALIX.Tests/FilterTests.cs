@@ -49,11 +49,6 @@ namespace MELSALIX.Tests
             Assert.Equal(new[] { 1.0000, 1.0920, 2.5770, 8.8490 }, q);
         }
 
-        static double[] Crossover_dB(bool high_pass, double f, CascadedCrossover.Slopes slope, params double[] at)
-        {
-            return Crossover_dB(high_pass, f, CascadedCrossover.Damping.Bessel, slope, at);
-        }
-
         static double[] Crossover_dB(bool high_pass, double f, CascadedCrossover.Damping damping, CascadedCrossover.Slopes slope, params double[] at)
         {
             double[] fmod = new double[4];
@@ -68,11 +63,11 @@ namespace MELSALIX.Tests
         [InlineData(CascadedCrossover.Slopes.dB_24, 24)]
         public void Crossovers_are_flat_in_their_pass_band_and_fall_by_their_slope(CascadedCrossover.Slopes slope, double per_octave)
         {
-            double[] low = Crossover_dB(false, 200, slope, 20, 1600, 3200);
+            double[] low = Crossover_dB(false, 200, CascadedCrossover.Damping.Bessel, slope, 20, 1600, 3200);
             Assert.Equal(0, low[0], 1);
             Assert.InRange(low[1] - low[2], per_octave - 1.5, per_octave + 1.5);
 
-            double[] high = Crossover_dB(true, 4000, slope, 20000, 250, 125);
+            double[] high = Crossover_dB(true, 4000, CascadedCrossover.Damping.Bessel, slope, 20000, 250, 125);
             Assert.Equal(0, high[0], 0);
             Assert.InRange(high[1] - high[2], per_octave - 1.5, per_octave + 1.5);
         }
