@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 using MELSALIX.Helper;
 using MELSALIX.Model;
 using MELSALIX.ViewModel;
@@ -71,7 +72,7 @@ namespace MELSALIX
         {
             get
             {
-                return string.Format("{0},{1},{2:f1},{3},{4},", Name, _high_pass, _frequency, (int)_slope, (int)_damping) + Constants.Line_Terminator;
+                return string.Format(CultureInfo.InvariantCulture, "{0},{1},{2:f1},{3},{4},", Name, _high_pass, _frequency, (int)_slope, (int)_damping) + Constants.Line_Terminator;
             }
             set
             {
@@ -89,7 +90,7 @@ namespace MELSALIX
             if (fields[0] != "Crossover")
                 throw new Exception("Invalid Format for Crossover");
             bool high_pass = Boolean.Parse(fields[1]);
-            double frequency = Double.Parse(fields[2]);
+            double frequency = Double.Parse(fields[2], CultureInfo.InvariantCulture);
             Slopes slope = (Slopes)Int32.Parse(fields[3]);
             Damping damping = (Damping)Int32.Parse(fields[4]);
             if (!Offered(damping, slope))

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Windows.Input;
 using MELSALIX.Helper;
 using MELSALIX.ViewModel;
@@ -71,13 +72,13 @@ namespace MELSALIX.Model
 
         public string Serialize
         {
-            get => string.Format("Gain_6,{0:f1},", _master_gain) + Constants.Line_Terminator;
+            get => string.Format(CultureInfo.InvariantCulture, "Gain_6,{0:f1},", _master_gain) + Constants.Line_Terminator;
             set
             {
                 string[] fields = value.Split(Constants.Seperator);
                 if (fields[0] != "Gain_6")
                     throw new Exception("Invalid Format for Gain_6");
-                Master_Gain = Double.Parse(fields[1]);
+                Master_Gain = Double.Parse(fields[1], CultureInfo.InvariantCulture);
             }
         }
 

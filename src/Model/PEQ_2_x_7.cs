@@ -1,6 +1,7 @@
 using MELSALIX.Helper;
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.Linq;
 using System.Windows;
 using MELSALIX.ViewModel;
@@ -93,18 +94,18 @@ namespace MELSALIX.Model
             {
                 // Frequency is written with one decimal and gain and Q with two, so a
                 // save-and-load cycle rounds values, for example a Q of 1.4142 becomes 1.41.
-                // Double.Parse uses the current culture on load, so the decimal separator must
-                // match the culture it was saved in.
-                serializeStr += String.Format("{0:f1}{1}", freq[0, i], ',');
-                serializeStr += String.Format("{0:f2}{1}", boost[0, i], ',');
-                serializeStr += String.Format("{0:f2}{1}", q[0, i], ',');
+                // Numbers are written and parsed in the invariant culture, so the decimal point
+                // never becomes a comma, the field separator.
+                serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f1}{1}", freq[0, i], ',');
+                serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f2}{1}", boost[0, i], ',');
+                serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f2}{1}", q[0, i], ',');
             }
 
             for (int i = 0; i != 7; i++)
             {
-                serializeStr += String.Format("{0:f1}{1}", freq[1, i], ',');
-                serializeStr += String.Format("{0:f2}{1}", boost[1, i], ',');
-                serializeStr += String.Format("{0:f2}{1}", q[1, i], ',');
+                serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f1}{1}", freq[1, i], ',');
+                serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f2}{1}", boost[1, i], ',');
+                serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f2}{1}", q[1, i], ',');
             }
 
             serializeStr += String.Format("{0}{1}", _linked.ToString(), ',');
@@ -137,9 +138,9 @@ namespace MELSALIX.Model
                 // Values are written straight into the arrays, bypassing the property setters.
                 // Loaded values are therefore not clamped and not sent one at a time. Update at
                 // the end sends them all.
-                freq[0, i] = Double.Parse(utilArr[utilArr_idx++]);
-                boost[0, i] = Double.Parse(utilArr[utilArr_idx++]);
-                q[0, i] = Double.Parse(utilArr[utilArr_idx++]);
+                freq[0, i] = Double.Parse(utilArr[utilArr_idx++], CultureInfo.InvariantCulture);
+                boost[0, i] = Double.Parse(utilArr[utilArr_idx++], CultureInfo.InvariantCulture);
+                q[0, i] = Double.Parse(utilArr[utilArr_idx++], CultureInfo.InvariantCulture);
 
                 OnPropertyChanged("Freq_CH1_B" + (i + 1));
                 OnPropertyChanged("Boost_CH1_B" + (i + 1));
@@ -148,9 +149,9 @@ namespace MELSALIX.Model
 
             for (int i = 0; i != 7; i++)
             {
-                freq[1, i] = Double.Parse(utilArr[utilArr_idx++]);
-                boost[1, i] = Double.Parse(utilArr[utilArr_idx++]);
-                q[1, i] = Double.Parse(utilArr[utilArr_idx++]);
+                freq[1, i] = Double.Parse(utilArr[utilArr_idx++], CultureInfo.InvariantCulture);
+                boost[1, i] = Double.Parse(utilArr[utilArr_idx++], CultureInfo.InvariantCulture);
+                q[1, i] = Double.Parse(utilArr[utilArr_idx++], CultureInfo.InvariantCulture);
 
                 OnPropertyChanged("Freq_CH2_B" + (i + 1));
                 OnPropertyChanged("Boost_CH2_B" + (i + 1));

@@ -33,6 +33,9 @@ namespace MELSALIX.Tests
         public void Settings_survive_the_flash_slot_with_its_erased_padding()
         {
             string text = Profile_Text();
+            // A culture whose decimal separator is the field separator writes the same text.
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            Assert.Equal(text, Profile_Text());
             MemoryStream compressed = Utils.Zip(new MemoryStream(Encoding.UTF8.GetBytes(text)));
             byte[] slot = Utils.StreamToByteArray(compressed, Constants.FLASH_SETTINGS_SIZE);
             Assert.Equal(Constants.FLASH_SETTINGS_SIZE, slot.Length);
