@@ -193,7 +193,9 @@ namespace MELSALIX
 
             var rslt = USB.Find_First2(ol);
 
-            vm.firmware.openHex();
+            // The profiles below carry the image to the unit, so a missing or bad hex file stops.
+            if (!vm.firmware.openHex())
+                return false;
             vm.remote_volume.vm = vm;
 
             //if factory .. 

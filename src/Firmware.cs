@@ -331,7 +331,10 @@ namespace MELSALIX
         /// </summary>
         public bool programFromLocal(Stream ms, ProgrammingType pt, int bytesPerRecord = 32)
         {
-            lastErased = 0;
+            // No page matches this value, so the first record's page, page zero included, is
+            // announced.
+            lastErased = uint.MaxValue;
+            lineNumber = 0;
             count = 0;
             byte[] data = new byte[65];
             try
@@ -557,8 +560,8 @@ namespace MELSALIX
             ofd.InitialDirectory = path;
             if (ofd.ShowDialog() == true)
             {
-                openHex(ofd.FileName);
-                vm.storage_helper.FlashHex(Flash_Hex_Profile);
+                if (openHex(ofd.FileName))
+                    vm.storage_helper.FlashHex(Flash_Hex_Profile);
             }
         }
 
@@ -571,7 +574,8 @@ namespace MELSALIX
             if (!USB.Connected)
                 return;
             string path = System.AppDomain.CurrentDomain.BaseDirectory;
-            openHex();
+            if (!openHex())
+                return;
             uint address = 0;
             byte[] data_a = new byte[8192];
             if (!Utils.GetFlash(address, ref data_a, 0x2000, Utils.Flash_Device.EE_DEVICE_0, false))
@@ -606,16 +610,17 @@ namespace MELSALIX
             TextViewerCR += "The files are OK";
         }
 
-        internal void openHex()
+        internal bool openHex()
         {
             string path = System.AppDomain.CurrentDomain.BaseDirectory;
-            vm.firmware.openHex(path + "E2Prom_1_9_EX_DAC.Hex");
+            return vm.firmware.openHex(path + "E2Prom_1_9_EX_DAC.Hex");
         }
         /// <summary>
         /// Only lines starting with "0x" are data; the last character of each is dropped, and empty
-        /// fields between commas are skipped. Any other line is ignored.
+        /// fields between commas are skipped. Any other line is ignored. False when the file cannot
+        /// be read or parsed; WorkingImage then keeps its old contents.
         /// </summary>
-        internal void openHex(string FileName)
+        internal bool openHex(string FileName)
         {
             StreamReader sr=null;
             int lc = 0;
@@ -660,10 +665,11 @@ namespace MELSALIX
                 MessageBox.Show(ex.Message + " at line #" + lc.ToString(), "Error");
                 if (sr != null)
                     sr.Close();
-                return;
+                return false;
             }
             if (sr != null)
                 sr.Close();
+            return true;
         }
 
         private bool GetRemoteFlash(int address, ref byte[] v1, int v2)

@@ -50,7 +50,8 @@ namespace MELSALIX.Import
                 Import_Result = ex.Message;
                 return;
             }
-            vm.firmware.openHex();
+            if (!vm.firmware.openHex())
+                return;
             Import_Result = string.Format("Read {0} bytes from {1}", Utils.image.Count, Path.GetFileName(ofd.FileName));
         }
     }
