@@ -51,15 +51,18 @@ namespace MELSALIX
         static internal int Find_Product_Id(bool find_unconfigured = false)
         {
             // Timer is stopped while the product list is rebuilt, so its handler never sees a
-            // half-filled list; every exit path below restarts it except the early return on no
-            // devices.
+            // half-filled list; every exit path below restarts it.
             vm.timer.Stop();
             count = 0;
             List<HidDevice> devices;
 
             devices = Check_Devices(LocalConstants.ZentevoVendorID);
             // Check_Devices can return null, which would throw here before the Count test.
-            if (devices.Count == 0) return -1;
+            if (devices.Count == 0)
+            {
+                vm.timer.Start();
+                return -1;
+            }
             HidStream stream = null;
 
             int pid = 0;
@@ -156,10 +159,13 @@ namespace MELSALIX
                 {
                     int product_id = device.ProductID;
                     // Only product ids -1, 1, 5 and 20 are kept; any other opened device is
-                    // skipped, though its stream stays open.
+                    // skipped and its stream closed.
                     if (product_id != -1 && product_id != 1 &&
                         product_id != 5 && product_id != 20)
+                    {
+                        stream.Close();
                         continue;
+                    }
                     // Index is count before the increment, name is after: first device is index 0,
                     // "Amp #1".
                     vm.product_selector.AddProduct(device.ProductID, count++, stream, device, "Amp #" + (count).ToString());
@@ -171,9 +177,8 @@ namespace MELSALIX
                 vm.product_selector.OnPropertyChanged("Selection_Int");
                 vm.product_selector.SetProperties();
 
-                // Returns devices[0].ProductID, which may be a device that was filtered out or
-                // failed to open.
-                retCode = devices[0].ProductID;
+                // Returns the id of the selected product, the first device that was kept.
+                retCode = vm.product_selector.PID;
             }
             else
             {
@@ -295,6 +300,9 @@ namespace MELSALIX
             try
             {
                 byte[] array = Read();
+                // Read returns null on timeout as well as on any other failure.
+                if (array == null)
+                    return Errors.Timed_out;
 
                 // Bytes 3-4 are little-endian; only the low byte survives the cast into
                 // error_code.
