@@ -302,7 +302,7 @@ namespace MELSALIX.Helper
         internal bool DeserializeFromStream(Stream stream)
         {
             Utils.KeepAlive();
-            StreamReader reader = new StreamReader(stream, Encoding.ASCII, false, 4096);
+            StreamReader reader = new StreamReader(stream, Encoding.UTF8, false, 4096);
             string value = reader.ReadToEnd();
            
 
@@ -353,6 +353,7 @@ namespace MELSALIX.Helper
             else
             {
                 Mouse.OverrideCursor = null;
+                Utils.Show_Checksum(ref Utils.WorkingImage, -1);
                 return false;
             }
             if (decompressed != null)
@@ -414,7 +415,6 @@ namespace MELSALIX.Helper
             MemoryStream compressed = Utils.Zip(ms);
             Mouse.OverrideCursor = Cursors.Wait;
             Stopwatch timer = new Stopwatch();
-            Utils.IsDirty = false;
             if (USB.Connected)
             {
                 vm.remote_volume.Save_Remote(profile);
