@@ -94,7 +94,7 @@ namespace MELSALIX
             Utils.product_name = Utils.Product_Name.PSM;
             // Fills all four profile slots from the files in the Disconnected folder under the
             // user's documents.
-            init_factory(20, "0_factory_arc_psm.psm", "1_factory_arc_psm.psm", "2_factory_arc_psm.psm", "3_factory_arc_psm.psm");
+            init_factory(Constants.ARC_PSM_PID, LocalConstants.Init_File_0, LocalConstants.Init_File_1, LocalConstants.Init_File_2, LocalConstants.Init_File_3);
         }
         private void Execute_Button_init_Stage_4(object obj)
         {
@@ -105,7 +105,7 @@ namespace MELSALIX
         {
             Utils.product_name = Utils.Product_Name.Ubuy_6X6;
             // Only two profile slots are filled for this model.
-            init_factory(200, "0_factory_arc_psm.psm", "1_factory_arc_psm.psm", null, null);
+            init_factory(Constants.PRIVONIX_6X6_PID, LocalConstants.Init_File_0, LocalConstants.Init_File_1, null, null);
         }
 
         private void Execute_Button_init_Stage_6(object obj)
@@ -147,8 +147,8 @@ namespace MELSALIX
             // Writing New_Product_ID and New_Vendor_ID also saves user settings, so the target IDs
             // persist between runs.
             New_Product_ID = pid;
-            New_Vendor_ID = 9119;
-            Old_Vendor_ID  = 9119;
+            New_Vendor_ID = LocalConstants.ZentevoVendorID;
+            Old_Vendor_ID  = LocalConstants.ZentevoVendorID;
 
             // Only a confirmation; answering Yes still meets the check below, which rejects every
             // ID other than 1.
@@ -161,7 +161,7 @@ namespace MELSALIX
 
             // A unit is only initialised from the blank state, where it reports product ID 1; any
             // other ID is refused even if the user chose to continue above.
-            if (Old_Product_ID != 0x1)
+            if (Old_Product_ID != LocalConstants.HID_Unconfigured_ProductID)
             {
                 MessageBox.Show($"Product Id is {Old_Product_ID}, but should be 1", "Error");
                 return false;
@@ -183,7 +183,7 @@ namespace MELSALIX
 
             // find all devices of the vendor
 
-            var ol = USB.Check_Devices(9119);
+            var ol = USB.Check_Devices(LocalConstants.ZentevoVendorID);
             // A count of zero means no device with this vendor ID came back after the restart.
             if (ol.Count == 0)
             {
@@ -199,7 +199,7 @@ namespace MELSALIX
             vm.remote_volume.vm = vm;
 
             //if factory .. 
-            if (vm.product_selector.PID > 0x1)
+            if (vm.product_selector.PID > LocalConstants.HID_Unconfigured_ProductID)
             {
                 var baseDocs = System.Environment.GetFolderPath(Environment.SpecialFolder.Personal) as string;
                 baseDocs = Path.Combine(baseDocs, "Disconnected");
@@ -312,7 +312,7 @@ namespace MELSALIX
         internal void Execute_Button_Erase_Flash(object obj = null)
         {
             List<HidDevice> ol;
-            ol = USB.Check_Devices(9119);
+            ol = USB.Check_Devices(LocalConstants.ZentevoVendorID);
             // The erase is refused unless exactly one device of this vendor ID is attached, so it
             // cannot hit the wrong unit.
             switch (ol.Count)
@@ -339,18 +339,18 @@ namespace MELSALIX
 
             Mouse.OverrideCursor = Cursors.Wait;
             
-            // A 32768-byte block of 0xFF, the erased flash value, written over each device from
+            // A FLASH_SIZE block of 0xFF, the erased flash value, written over each device from
             // address 0.
-            var block = new byte[32768];
+            var block = new byte[Constants.FLASH_SIZE];
             
-            for (int i = 0; i != 32768; i++)
+            for (int i = 0; i != Constants.FLASH_SIZE; i++)
             {
                 block[i] = 0xFF;
             }
 
            
             // Device 1 is erased only if device 0 succeeded.
-            if (!Utils.WriteBlocks(0, 32768, Utils.Flash_Device.EE_DEVICE_0, block, false))
+            if (!Utils.WriteBlocks(0, Constants.FLASH_SIZE, Utils.Flash_Device.EE_DEVICE_0, block, false))
             {
                 MessageBox.Show("Error erasing flash device 0", "Error");
                 Mouse.OverrideCursor = null;
@@ -358,7 +358,7 @@ namespace MELSALIX
                 return;
             }
 
-            if (!Utils.WriteBlocks(0, 32768, Utils.Flash_Device.EE_DEVICE_1, block, false))
+            if (!Utils.WriteBlocks(0, Constants.FLASH_SIZE, Utils.Flash_Device.EE_DEVICE_1, block, false))
             {
                 MessageBox.Show("Error erasing flash device 1", "Error");
                 Write_Log_file("EE_DEVICE_1 failed");
@@ -408,10 +408,10 @@ namespace MELSALIX
             vm.timer.Stop();
             // Reset report: 65 bytes, byte 0 is 0x00 and the command sits in bytes 1 and 2; the
             // remaining bytes stay zero.
-            var ba = new byte[65];
-            ba[0] = 0x00;
-            ba[1] = 0xA5;
-            ba[2] = 0xDC;
+            var ba = new byte[Constants.PACKET_SIZE];
+            ba[0] = Constants.CMD_REPORT_ID;
+            ba[1] = Constants.CMD_START;
+            ba[2] = Constants.CMD_RESET;
 
             if (!USB.Write(ref ba))
             {

@@ -136,7 +136,7 @@ namespace MELSALIX
                 return _i2c_data;
             }
             // Setting this property sends the data immediately: spaces and commas are stripped,
-            // then the report carries 0xF2, the current I2C_Address, the length and the bytes, and
+            // then the report carries CMD_WRITE_IC1, the current I2C_Address, the length and the bytes, and
             // the reply code is shown in I2C_Result.
             set
             {
@@ -146,11 +146,11 @@ namespace MELSALIX
                 var data = Utils.StringToByteArray(_i2c_data);
                 OnPropertyChanged("I2C_Data");
 
-                byte[] dataout = new byte[65];
+                byte[] dataout = new byte[Constants.PACKET_SIZE];
 
-                dataout[0] = 0x00;
-                dataout[1] = 0xA5;
-                dataout[2] = 0xF2;
+                dataout[0] = Constants.CMD_REPORT_ID;
+                dataout[1] = Constants.CMD_START;
+                dataout[2] = Constants.CMD_WRITE_IC1;
                 dataout[3] = I2C_Address;
                 dataout[4] = (byte)data.Length;
                 // The frame uses offsets 5 to 64, so at most 60 data bytes fit.
@@ -172,10 +172,10 @@ namespace MELSALIX
 
         void Force_Bootloader_Reset()
         {
-            byte[] data = new byte[65];
-            data[0] = 0x00;
-            data[1] = 0xA5;
-            data[2] = 0x13;
+            byte[] data = new byte[Constants.PACKET_SIZE];
+            data[0] = Constants.CMD_REPORT_ID;
+            data[1] = Constants.CMD_START;
+            data[2] = Constants.CMD_START_APP;
             USB.Write(ref data);
 
         }
@@ -197,7 +197,7 @@ namespace MELSALIX
             data[5] = 0x55;
             for (int i = 0; i != 6; i++)
                 data[6] += data[i];
-            bool status = Utils.WriteBlocks(0x7800, 64, Utils.Flash_Device.EE_DEVICE_0, data);
+            bool status = Utils.WriteBlocks((int)Constants.FLASH_PRODUCTID_LOCATION, 64, Utils.Flash_Device.EE_DEVICE_0, data);
             Mouse.OverrideCursor = null;
             return status;
         }
@@ -211,7 +211,7 @@ namespace MELSALIX
                 DarkMessageBox.Show("You have more than one device connected", "Warning");
                 return false;
             }
-            byte[] data = new byte[65];
+            byte[] data = new byte[Constants.PACKET_SIZE];
             int b = USB.Find_First2(USB.Check_Devices(LocalConstants.ZentevoVendorID));
             mv.BringIntoView();
             mv.Focus();
@@ -221,17 +221,17 @@ namespace MELSALIX
             vm.timer.Stop();
             if (!Simulate)
             {
-                // The result of the device search decides the path: exactly 5 programs at once,
-                // more than 5 first sends 0xDD and searches again after two seconds, and less than
-                // 5 aborts with the button instructions.
-                if (b != 5)
+                // The result of the device search decides the path: the bootloader's id programs at
+                // once, a higher id first sends CMD_JMP_BOOTLOADER and searches again after two
+                // seconds, and a lower one aborts with the button instructions.
+                if (b != LocalConstants.bootloaderProductID)
                 {
-                    if (b > 5)
+                    if (b > LocalConstants.bootloaderProductID)
                     {
                         TextViewer = "\nWaiting to enter bootloader..\n";
-                        data[0] = 0x00;
-                        data[1] = 0xA5;
-                        data[2] = 0xDD;
+                        data[0] = Constants.CMD_REPORT_ID;
+                        data[1] = Constants.CMD_START;
+                        data[2] = Constants.CMD_JMP_BOOTLOADER;
                         USB.Write(ref data);
                         Thread.Sleep(2000);
                         b = vm.Check_Connected(true, true);
@@ -336,7 +336,7 @@ namespace MELSALIX
             lastErased = uint.MaxValue;
             lineNumber = 0;
             count = 0;
-            byte[] data = new byte[65];
+            byte[] data = new byte[Constants.PACKET_SIZE];
             try
             {
                 ms.Position = 0;
@@ -417,11 +417,11 @@ namespace MELSALIX
                 Mouse.OverrideCursor = null;
                 return false;
             }
-            // The completion text and the 0x13 command follow only a run without failure.
+            // The completion text and the CMD_START_APP command follow only a run without failure.
             TextViewer += "\nProgramming complete!\n";
-            data[0] = 0x00;
-            data[1] = 0xA5;
-            data[2] = 0x13;
+            data[0] = Constants.CMD_REPORT_ID;
+            data[1] = Constants.CMD_START;
+            data[2] = Constants.CMD_START_APP;
             if (!Simulate)
                 USB.Write(ref data);
             Thread.Sleep(2000);
@@ -436,15 +436,15 @@ namespace MELSALIX
         /// </summary>
         private bool ProgramData(uint StartAddress, uint EndAddress, ushort Count, byte[] Data)
         {
-            byte[] data = new byte[65];
+            byte[] data = new byte[Constants.PACKET_SIZE];
             byte[] result;
             if ((StartAddress & 0x00FFFF00) != lastErased)
             {
                 lastErased = StartAddress & 0x00FFFF00;
                 TextViewer += string.Format("\r\nProgram: 0x{0:X4}", lastErased);
-                data[0] = 0x00;
-                data[1] = 0xA5;
-                data[2] = 0x01;
+                data[0] = Constants.CMD_REPORT_ID;
+                data[1] = Constants.CMD_START;
+                data[2] = Constants.CMD_Erase_Address;
                 data[3] = (byte)(lastErased >> 24);
                 data[4] = (byte)(lastErased >> 16);
                 data[5] = (byte)(lastErased >> 8);
@@ -470,9 +470,9 @@ namespace MELSALIX
             }
             // Every report is 65 bytes with a leading zero byte, followed by 0xA5 and the command
             // code, which matches the other commands in this class.
-            data[0] = 0x00;
-            data[1] = 0xA5;
-            data[2] = 0x11;
+            data[0] = Constants.CMD_REPORT_ID;
+            data[1] = Constants.CMD_START;
+            data[2] = Constants.CMD_Bytes_Program;
             data[3] = (byte)(StartAddress >> 24);
             data[4] = (byte)(StartAddress >> 16);
             data[5] = (byte)(StartAddress >> 8);
@@ -556,7 +556,7 @@ namespace MELSALIX
             
             OpenFileDialog ofd = new OpenFileDialog();
             ofd.Filter = "Hex  files (*.hex)|*.hex|All files (*.*)|*.*";
-            ofd.FileName = "E2Prom_1_9_EX_DAC.Hex";
+            ofd.FileName = LocalConstants.HEX_FILE;
             ofd.InitialDirectory = path;
             if (ofd.ShowDialog() == true)
             {
@@ -577,8 +577,8 @@ namespace MELSALIX
             if (!openHex())
                 return;
             uint address = 0;
-            byte[] data_a = new byte[8192];
-            if (!Utils.GetFlash(address, ref data_a, 0x2000, Utils.Flash_Device.EE_DEVICE_0, false))
+            byte[] data_a = new byte[Constants.DSP_HEX_SIZE];
+            if (!Utils.GetFlash(address, ref data_a, Constants.DSP_HEX_SIZE, Utils.Flash_Device.EE_DEVICE_0, false))
             {
                 DarkMessageBox.Show("GetFlash", "Error");
                 return;
@@ -586,7 +586,7 @@ namespace MELSALIX
             TextViewerCR = "";
 
             int lc = 1, width = 8;
-            for (int j = 0; j != 8192 / width; j++)
+            for (int j = 0; j != Constants.DSP_HEX_SIZE / width; j++)
             {
                 // Row text is appended to the backing field, which raises no change notification;
                 // the line break through the property below then updates the view once per row.
@@ -598,7 +598,7 @@ namespace MELSALIX
                 lc += 1;
                 TextViewer += "\r\n";
             }
-            for (address = 0; address != 8192; address++)
+            for (address = 0; address != Constants.DSP_HEX_SIZE; address++)
             {
                 if (Utils.WorkingImage[address] != data_a[address])
                 {
@@ -613,7 +613,7 @@ namespace MELSALIX
         internal bool openHex()
         {
             string path = System.AppDomain.CurrentDomain.BaseDirectory;
-            return vm.firmware.openHex(path + "E2Prom_1_9_EX_DAC.Hex");
+            return vm.firmware.openHex(path + LocalConstants.HEX_FILE);
         }
         /// <summary>
         /// Only lines starting with "0x" are data; the last character of each is dropped, and empty
@@ -763,14 +763,14 @@ namespace MELSALIX
         }
 
         /// <summary>
-        /// Tells the unit to jump to its bootloader (0xDD), as program_from_local does.
+        /// Tells the unit to jump to its bootloader (CMD_JMP_BOOTLOADER), as program_from_local does.
         /// </summary>
         private void Execute_Start_Bootloader(object obj)
         {
-            byte[] data = new byte[65];
-            data[0] = 0x00;
-            data[1] = 0xA5;
-            data[2] = 0xDD;
+            byte[] data = new byte[Constants.PACKET_SIZE];
+            data[0] = Constants.CMD_REPORT_ID;
+            data[1] = Constants.CMD_START;
+            data[2] = Constants.CMD_JMP_BOOTLOADER;
             if (USB.Write(ref data))
                 TextViewer = "\nWaiting to enter bootloader..\n";
         }

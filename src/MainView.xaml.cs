@@ -197,13 +197,13 @@ namespace MELSALIX
         }
 
         /// <summary>
-        /// Stored profile recall is only for product ID 20 with a device connected.
+        /// Stored profile recall is only for the PSM's product ID with a device connected.
         /// </summary>
         private void Window_Loaded(object sender, RoutedEventArgs e)
         {
             int pid, vid;
             USB.Get_ID(out vid, out pid);
-            if (pid != 20)
+            if (pid != Constants.ARC_PSM_PID)
                 return;
             if (USB.Connected)
             {

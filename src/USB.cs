@@ -160,8 +160,8 @@ namespace MELSALIX
                     int product_id = device.ProductID;
                     // Only product ids -1, 1, 5 and 20 are kept; any other opened device is
                     // skipped and its stream closed.
-                    if (product_id != -1 && product_id != 1 &&
-                        product_id != 5 && product_id != 20)
+                    if (product_id != -1 && product_id != LocalConstants.HID_Unconfigured_ProductID &&
+                        product_id != LocalConstants.bootloaderProductID && product_id != Constants.ARC_PSM_PID)
                     {
                         stream.Close();
                         continue;
@@ -237,7 +237,7 @@ namespace MELSALIX
 
             byte[] array = new byte[64];
             // get flash memory at 7800
-            Utils.GetFlash(0x7800, ref array, 64, Utils.Flash_Device.EE_DEVICE_0, false);
+            Utils.GetFlash(Constants.FLASH_PRODUCTID_LOCATION, ref array, 64, Utils.Flash_Device.EE_DEVICE_0, false);
             productID = (ushort)(array[0] << 8);
             productID = (ushort)(productID + array[1]);
             vendorID = (ushort)(array[2] << 8);
@@ -311,7 +311,7 @@ namespace MELSALIX
 
                 // 0xCC in byte 1 marks an acknowledgement; any other reply is Unexpected but still
                 // fills error_code.
-                if (array[1] != 0xcc)
+                if (array[1] != Constants.CMD_ACK)
                     return Errors.Unexpected;
                 return Errors.OK;
             }
@@ -359,12 +359,12 @@ namespace MELSALIX
             if (!Connected) return false;
             try
             {
-                byte[] array = new byte[65];
+                byte[] array = new byte[Constants.PACKET_SIZE];
                 // Byte 0 is the HID report id; payload A5 CC follows in bytes 1-2, and the other
                 // 62 bytes stay zero.
-                array[0] = (byte)0;
-                array[1] = 0xa5;
-                array[2] = 0xcc;
+                array[0] = Constants.CMD_REPORT_ID;
+                array[1] = Constants.CMD_START;
+                array[2] = Constants.CMD_ACK;
                 return Write(ref array);
             }
             catch

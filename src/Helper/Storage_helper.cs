@@ -313,7 +313,7 @@ namespace MELSALIX.Helper
                     "This process takes about 10-30 seconds.", "Notice");
                 string path = Environment.GetFolderPath(Environment.SpecialFolder.Personal);
                 path = path + "\\" + vm.product_selector.Document_Folder;
-                path += "\\default.psm";
+                path += "\\" + LocalConstants.Default_File_Name;
                 if (Open_Settings_From_Disk(path))
                 {
                     Properties.Settings.Default.LastFile = path;
