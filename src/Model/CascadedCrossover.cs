@@ -66,7 +66,7 @@ namespace MELSALIX
             "Bessel", "Linkwitz-Riley", "-3.5 dB", "-6 dB", "-9 dB", "-12 dB", "-15 dB", "Butterworth"
         };
 
-        public string Header => "#" + Name + ",High_Pass,Frequency,Slope,Damping,;\r";
+        public string Header => "#" + Name + ",High_Pass,Frequency,Slope,Damping," + Constants.Line_Terminator;
 
         public string Serialize
         {

@@ -46,7 +46,7 @@ namespace MELSALIX.Model
             double[] dB = new double[frequencies.Length];
             double[] A = new double[3];
             double[] B = new double[3];
-            for (int band = 0; band != 7; band++)
+            for (int band = 0; band != LocalConstants.Max_EQ_BANDS; band++)
             {
                 PEQ_2_x_7.CalcCoef(peq.freq[channel, band], peq.boost[channel, band], peq.q[channel, band], ref A, ref B);
                 double[] c = { B[0], B[1], B[2], A[1], A[2] };

@@ -68,7 +68,7 @@ namespace MELSALIX.Model
                 Array.Copy(word, 0, Utils.WorkingImage, Constants.image_offset + 4 * target, 4);
         }
 
-        public string Header => "#Gain_6,Master_Gain,;\r";
+        public string Header => "#Gain_6,Master_Gain," + Constants.Line_Terminator;
 
         public string Serialize
         {

@@ -12,10 +12,10 @@ namespace MELSALIX.Model
     {
         internal MainViewModel vm;
         bool _linked = false;
-        int[,] address = new int[2, 7];        
-        internal double[,] boost = new double[2,7];
-        internal double[,] freq = new double[2,7];
-        internal double[,] q = new double[2,7];
+        int[,] address = new int[2, LocalConstants.Max_EQ_BANDS];        
+        internal double[,] boost = new double[2, LocalConstants.Max_EQ_BANDS];
+        internal double[,] freq = new double[2, LocalConstants.Max_EQ_BANDS];
+        internal double[,] q = new double[2, LocalConstants.Max_EQ_BANDS];
 
         public PEQ_2_x_7(MainViewModel _vm)
         {
@@ -23,7 +23,7 @@ namespace MELSALIX.Model
             Name = "PEQ";
 
             // set default slider values : upper band frequences are higher
-            for (int i = 0; i != 7; i++)
+            for (int i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
             {
                 for (int j = 0; j != 2; j++)
                 {
@@ -41,12 +41,12 @@ namespace MELSALIX.Model
         {
             if (boost == null)
             {
-                boost = new double[2, 7];
-                freq = new double[2, 7];
-                q = new double[2, 7];
+                boost = new double[2, LocalConstants.Max_EQ_BANDS];
+                freq = new double[2, LocalConstants.Max_EQ_BANDS];
+                q = new double[2, LocalConstants.Max_EQ_BANDS];
             }
 
-            for( var i = 0; i != 7; i++)
+            for( var i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
             {
                 Send(0, i);
                 Send(1, i);
@@ -63,14 +63,14 @@ namespace MELSALIX.Model
                 // frequency, gain, Q, then all channel 2 bands, then the link flag.
                 string header = "#" + Name + ",";
 
-                for (int i = 0; i != 7; i++)
+                for (int i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
                 {
                     header += String.Format("CH1_Freq_B{0}{1}", i + 1, ',');
                     header += String.Format("CH1_Gain_B{0}{1}", i + 1, ',');
                     header += String.Format("CH1_Q_B{0}{1}", i + 1, ',');
                 }
 
-                for (int i = 0; i != 7; i++)
+                for (int i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
                 {
                     header += String.Format("CH2_Freq_B{0}{1}", i + 1, ',');
                     header += String.Format("CH2_Gain_B{0}{1}", i + 1, ',');
@@ -79,7 +79,7 @@ namespace MELSALIX.Model
 
                 header += "Linked,";
 
-                header += ";\r";
+                header += Constants.Line_Terminator;
 
                 return header;
             }
@@ -90,7 +90,7 @@ namespace MELSALIX.Model
             // must stay in step with Header and with Set_serialize.
             string serializeStr = "PEQ_2_x_7,";
 
-            for (int i = 0; i != 7; i++)
+            for (int i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
             {
                 // Frequency is written with one decimal and gain and Q with two, so a
                 // save-and-load cycle rounds values, for example a Q of 1.4142 becomes 1.41.
@@ -101,7 +101,7 @@ namespace MELSALIX.Model
                 serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f2}{1}", q[0, i], ',');
             }
 
-            for (int i = 0; i != 7; i++)
+            for (int i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
             {
                 serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f1}{1}", freq[1, i], ',');
                 serializeStr += String.Format(CultureInfo.InvariantCulture, "{0:f2}{1}", boost[1, i], ',');
@@ -110,7 +110,7 @@ namespace MELSALIX.Model
 
             serializeStr += String.Format("{0}{1}", _linked.ToString(), ',');
 
-            serializeStr += ";\r";
+            serializeStr += Constants.Line_Terminator;
 
             return serializeStr;
         }
@@ -133,7 +133,7 @@ namespace MELSALIX.Model
 
             int utilArr_idx = 1; // skip config name in array
 
-            for (int i = 0; i != 7; i++)
+            for (int i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
             {
                 // Values are written straight into the arrays, bypassing the property setters.
                 // Loaded values are therefore not clamped and not sent one at a time. Update at
@@ -147,7 +147,7 @@ namespace MELSALIX.Model
                 OnPropertyChanged("Q_CH1_B" + (i + 1));
             }
 
-            for (int i = 0; i != 7; i++)
+            for (int i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
             {
                 freq[1, i] = Double.Parse(utilArr[utilArr_idx++], CultureInfo.InvariantCulture);
                 boost[1, i] = Double.Parse(utilArr[utilArr_idx++], CultureInfo.InvariantCulture);
@@ -189,12 +189,12 @@ namespace MELSALIX.Model
         internal void Set_Addresses(int ch1_start_address, int ch2_start_address, int start_channel)
         {
             if (address == null)
-                address = new int[2,7];
+                address = new int[2, LocalConstants.Max_EQ_BANDS];
 
             // configure where this EQ PEQ is centered on the global map of channels
             this.Channel = start_channel;
 
-            for (var i = 0; i != 7; i++)
+            for (var i = 0; i != LocalConstants.Max_EQ_BANDS; i++)
             {
                 // Each band occupies five consecutive addresses (five coefficients). For example,
                 // with a start address of 100, bands 1 to 7 begin at 100, 105, 110, … 130.
@@ -314,7 +314,7 @@ namespace MELSALIX.Model
         {
             get
             {
-                return String.Format("+{0}", 24.0);
+                return String.Format("+{0}", LocalConstants.Max_boost);
             }
         }
 
@@ -322,7 +322,7 @@ namespace MELSALIX.Model
         {
             get
             {
-                return -24.0;
+                return LocalConstants.Min_boost;
             }
         }
 
@@ -335,9 +335,9 @@ namespace MELSALIX.Model
                 // and Update do this, so the other accessors assume the arrays exist.
                 if (boost == null)
                 {
-                    boost = new double[2, 7];
-                    freq = new double[2, 7];
-                    q = new double[2, 7];
+                    boost = new double[2, LocalConstants.Max_EQ_BANDS];
+                    freq = new double[2, LocalConstants.Max_EQ_BANDS];
+                    q = new double[2, LocalConstants.Max_EQ_BANDS];
                 }
                 return boost[0, 0];
             }
@@ -345,8 +345,8 @@ namespace MELSALIX.Model
             {
                 // Gain is clamped to ±24 dB before storing. This matches EQ_Min_Boost and
                 // EQ_Max_Boost.
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[0, 0] = value;
                 OnPropertyChanged("Boost_CH1_B1");
@@ -370,8 +370,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[0, 1] = value;
                 OnPropertyChanged("Boost_CH1_B2");
@@ -392,8 +392,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[0, 2] = value;
                 OnPropertyChanged("Boost_CH1_B3");
@@ -414,8 +414,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[0, 3] = value;
                 OnPropertyChanged("Boost_CH1_B4");
@@ -436,8 +436,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[0, 4] = value;
                 OnPropertyChanged("Boost_CH1_B5");
@@ -458,8 +458,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[0, 5] = value;
                 OnPropertyChanged("Boost_CH1_B6");
@@ -480,8 +480,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[0, 6] = value;
                 OnPropertyChanged("Boost_CH1_B7");
@@ -836,8 +836,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[1, 0] = value;
                 OnPropertyChanged("Boost_CH2_B1");
@@ -853,8 +853,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[1, 1] = value;
                 OnPropertyChanged("Boost_CH2_B2");
@@ -869,8 +869,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[1, 2] = value;
                 OnPropertyChanged("Boost_CH2_B3");
@@ -885,8 +885,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[1, 3] = value;
                 OnPropertyChanged("Boost_CH2_B4");
@@ -901,8 +901,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[1, 4] = value;
                 OnPropertyChanged("Boost_CH2_B5");
@@ -917,8 +917,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[1, 5] = value;
                 OnPropertyChanged("Boost_CH2_B6");
@@ -933,8 +933,8 @@ namespace MELSALIX.Model
             }
             set
             {
-                value = Math.Max(-24.0, value);
-                value = Math.Min(24.0, value);
+                value = Math.Max(LocalConstants.Min_boost, value);
+                value = Math.Min(LocalConstants.Max_boost, value);
 
                 boost[1, 6] = value;
                 OnPropertyChanged("Boost_CH2_B7");
@@ -1226,7 +1226,7 @@ namespace MELSALIX.Model
             // Angular frequency of the band centre at a fixed 48000 Hz sample rate. For example
             // 1000 Hz gives omega = 2π·1000/48000 ≈ 0.1309 rad. The clamp keeps the frequency at
             // or below 20000 Hz, which stays under the 24000 Hz Nyquist limit.
-            double omega = 2 * Math.PI * freq / 48000;
+            double omega = 2 * Math.PI * freq / Constants.Sample_Rate;
             double sn = Math.Sin(omega);
             double cs = Math.Cos(omega);
 
