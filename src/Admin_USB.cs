@@ -191,7 +191,7 @@ namespace MELSALIX
                 return false;
             }
 
-            var rslt = USB.Find_First2(ol);
+            USB.Find_First2(ol);
 
             // The profiles below carry the image to the unit, so a missing or bad hex file stops.
             if (!vm.firmware.openHex())
@@ -376,7 +376,6 @@ namespace MELSALIX
             // The timer is paused so periodic polling does not talk to the device during the ID
             // write.
             vm.timer.Stop();
-            var old_pid = Old_Product_ID;
             vm.Check_Connected(false, true);
 
             var rsl

@@ -573,7 +573,6 @@ namespace MELSALIX
         {
             if (!USB.Connected)
                 return;
-            string path = System.AppDomain.CurrentDomain.BaseDirectory;
             if (!openHex())
                 return;
             uint address = 0;
@@ -630,7 +629,6 @@ namespace MELSALIX
 
                 char[] split_char = { ',' };
                 Utils.image = new System.Collections.ArrayList();
-                System.Text.ASCIIEncoding t = new System.Text.ASCIIEncoding();
 
                 string line;
                 while ((line = sr.ReadLine()) != null)

@@ -67,7 +67,7 @@ namespace MELSALIX
             arclogoimgsrc.BeginInit();
             arclogoimgsrc.UriSource = arc_logo_uri;
             arclogoimgsrc.EndInit();
-            About_image.Source = (ImageSource)arclogoimgsrc;
+            About_image.Source = arclogoimgsrc;
         }
 
         private void Window_Closing(object sender, CancelEventArgs e)

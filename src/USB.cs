@@ -97,8 +97,7 @@ namespace MELSALIX
         static internal List<HidDevice> Check_Devices(int VendorID = LocalConstants.ZentevoVendorID)
         {
             List<HidDevice> collector = new List<HidDevice>();
-            HidDevice[] devices = null;
-            devices = loader.GetDevices().ToArray();
+            HidDevice[] devices = loader.GetDevices().ToArray();
             // ToArray never yields null, so this branch does not fire in practice.
             if (devices == null) return null;
             // enumerates all devices found searching for all devices with a identifiable product id
@@ -123,7 +122,6 @@ namespace MELSALIX
         {
             // Every device that opens is added; devices that fail TryOpen are skipped silently.
             vm.product_selector.Clear_Products();
-            int retCode;
             HidStream stream = null;
             count = 0;
             foreach (HidDevice device in devices)
@@ -139,8 +137,7 @@ namespace MELSALIX
 
             // Throws on an empty list. The returned id is from devices[0] even if that device
             // failed to open.
-            retCode = devices[0].ProductID;
-            return retCode;
+            return devices[0].ProductID;
         }
         /// <summary>
         /// Used to find the first feasible device we can enumerate and grab the hid
@@ -196,11 +193,9 @@ namespace MELSALIX
         /// <returns></returns>
         static internal bool Find_PID(int VendorID, int ProductID)
         {
-            HidDevice[] devices = null;
-
             // Enumerates all HID devices each call; use the VendorID overload when only presence
             // by vendor matters.
-            devices = loader.GetDevices().ToArray();
+            HidDevice[] devices = loader.GetDevices().ToArray();
             // enumerates all devices found searching for all devices with a identifiable product id
             foreach (HidDevice device in devices)
             {
@@ -214,9 +209,7 @@ namespace MELSALIX
 
         static internal int Find_PID(int VendorID)
         {
-            HidDevice[] devices = null;
-
-            devices = loader.GetDevices().ToArray();
+            HidDevice[] devices = loader.GetDevices().ToArray();
             // enumerates all devices found searching for all devices with a identifiable product id
             foreach (HidDevice device in devices)
             {
@@ -238,10 +231,10 @@ namespace MELSALIX
             byte[] array = new byte[64];
             // get flash memory at 7800
             Utils.GetFlash(Constants.FLASH_PRODUCTID_LOCATION, ref array, 64, Utils.Flash_Device.EE_DEVICE_0, false);
-            productID = (ushort)(array[0] << 8);
-            productID = (ushort)(productID + array[1]);
-            vendorID = (ushort)(array[2] << 8);
-            vendorID = (ushort)(vendorID + array[3]);
+            productID = array[0] << 8;
+            productID = productID + array[1];
+            vendorID = array[2] << 8;
+            vendorID = vendorID + array[3];
             // Always returns true; a failed read leaves whatever the buffer holds, so zeros give
             // ids of 0.
             return true;

@@ -106,7 +106,7 @@ namespace MELSALIX.Helper
 
                 if (vm.DeSerialize_All(lines) == false)
                 {
-                    MessageBox.Show(string.Format("New software detected") + Environment.NewLine + "Please check your settings, then save.", "Notice");
+                    MessageBox.Show("New software detected" + Environment.NewLine + "Please check your settings, then save.", "Notice");
                 }
 
                 Mouse.OverrideCursor = mouse_image;
@@ -342,7 +342,6 @@ namespace MELSALIX.Helper
             if (profile < 0) return false;
             Mouse.OverrideCursor = Cursors.Wait;
             Stream decompressed=null;
-            string execPath = AppDomain.CurrentDomain.BaseDirectory;
             vm.Mute_All_Content = "Mute All";
             vm.OnPropertyChanged("Mute_All_Content");
             Utils.KeepAlive();
@@ -409,12 +408,10 @@ namespace MELSALIX.Helper
         /// </summary>
         internal void Save_Profile(int profile)
         {
-            MemoryStream ms;
-            ms = saveSettingsToStream();
+            MemoryStream ms = saveSettingsToStream();
 
             MemoryStream compressed = Utils.Zip(ms);
             Mouse.OverrideCursor = Cursors.Wait;
-            Stopwatch timer = new Stopwatch();
             if (USB.Connected)
             {
                 vm.remote_volume.Save_Remote(profile);
@@ -423,8 +420,6 @@ namespace MELSALIX.Helper
                 // the same profile index, so a slot's image and settings stay paired.
                 FlashHex(profile);
                 SaveZipSetttingsToFlash(profile, compressed);
-
-                timer.Restart();
 
                 // The friendly name is read before Set_Name_Attenuation and written back
                 // afterwards, so the shown name survives the store.
@@ -440,13 +435,11 @@ namespace MELSALIX.Helper
 
 
             Mouse.OverrideCursor = null;
-            Mouse.OverrideCursor = null;
         }
         internal MemoryStream saveSettingsToStream()
         {
 
-            string output_string;
-            output_string = vm.Serialize_All(false);
+            string output_string = vm.Serialize_All(false);
             MemoryStream stm = new MemoryStream(Encoding.UTF8.GetBytes(output_string));
             stm.Position = 0;
             return stm;
@@ -543,7 +536,7 @@ namespace MELSALIX.Helper
           
             // The slot is always read at its full FLASH_SETTINGS_SIZE. The unzip step has to cope
             // with trailing padding after the compressed data.
-            bool resp =Utils.GetFlash((uint)size, ref data_out, (uint)(Constants.FLASH_SETTINGS_SIZE), Utils.Flash_Device.EE_DEVICE_0, false);
+            bool resp =Utils.GetFlash((uint)size, ref data_out, Constants.FLASH_SETTINGS_SIZE, Utils.Flash_Device.EE_DEVICE_0, false);
             if (resp == false) return null;
 
             // Blank or corrupt slot contents make the unzip throw. This becomes null, which

@@ -61,13 +61,13 @@ namespace MELSALIX.Plot.Meters
 		/// </summary>
 		public Brush OverrideFillBrush(IRenderableSeries rSeries, int index, IPointMetadata metadata)
 		{
-			if (((DataSeries<double, double>)this._theSourceData).XValues[index] < -30)
+			if (this._theSourceData.XValues[index] < -30)
 				return level_0_brush;
 			
-			 if (((DataSeries<double, double>)this._theSourceData).XValues[index] < -12)
+			 if (this._theSourceData.XValues[index] < -12)
 				return level_1_brush;
 
-			if (((DataSeries<double, double>)this._theSourceData).XValues[index] < -6)
+			if (this._theSourceData.XValues[index] < -6)
 				return level_2_brush;
 
 			return level_3_brush;
@@ -79,17 +79,17 @@ namespace MELSALIX.Plot.Meters
 		/// </summary>
 		public Color? OverrideStrokeColor(IRenderableSeries series, int index, IPointMetadata metadata)
 		{
-			if (((DataSeries<double, double>)this._theSourceData).XValues[index] < -30)
-				return new Color?(level_0_color);
+			if (this._theSourceData.XValues[index] < -30)
+				return level_0_color;
 
 
-			if (((DataSeries<double, double>)this._theSourceData).XValues[index] < -12)
-				return new Color?(level_1_color);
+			if (this._theSourceData.XValues[index] < -12)
+				return level_1_color;
 
-			if (((DataSeries<double, double>)this._theSourceData).XValues[index] < -6)
-				return new Color?(level_2_color);
+			if (this._theSourceData.XValues[index] < -6)
+				return level_2_color;
 
-			return new Color?(level_3_color);
+			return level_3_color;
 		}
 	}
 }
