@@ -183,15 +183,15 @@ namespace MELSALIX
 
             // find all devices of the vendor
 
-            var ol = USB.Check_Devices(LocalConstants.ZentevoVendorID);
+            var devices = USB.Check_Devices(LocalConstants.ZentevoVendorID);
             // A count of zero means no device with this vendor ID came back after the restart.
-            if (ol.Count == 0)
+            if (devices.Count == 0)
             {
                 MessageBox.Show($"Could not find device with USB ID = {New_Product_ID}", "Error");
                 return false;
             }
 
-            USB.Find_First2(ol);
+            USB.Find_First2(devices);
 
             // The profiles below carry the image to the unit, so a missing or bad hex file stops.
             if (!vm.firmware.openHex())
@@ -311,18 +311,18 @@ namespace MELSALIX
 
         internal void Execute_Button_Erase_Flash(object obj = null)
         {
-            List<HidDevice> ol;
-            ol = USB.Check_Devices(LocalConstants.ZentevoVendorID);
+            List<HidDevice> devices;
+            devices = USB.Check_Devices(LocalConstants.ZentevoVendorID);
             // The erase is refused unless exactly one device of this vendor ID is attached, so it
             // cannot hit the wrong unit.
-            switch (ol.Count)
+            switch (devices.Count)
             {
                 case 0:
                     MessageBox.Show("No devices found", "Notice");
                     return;
 
                 case 1:
-                    USB.Find_Any(ol);
+                    USB.Find_Any(devices);
                     break;
 
                 default:

@@ -45,7 +45,7 @@ namespace MELSALIX
             /// </summary>
             [DllImport("kernel32.dll", CharSet = CharSet.Auto, SetLastError = true)]
             internal static extern int FormatMessage(int dwFlags, ref long lpSource,
-                int dwMessageId, int dwLanguageZId,
+                int dwMessageId, int dwLanguageId,
                 string lpBuffer, int nSize, int arguments);
         }
     }

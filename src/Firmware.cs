@@ -212,7 +212,7 @@ namespace MELSALIX
                 return false;
             }
             byte[] data = new byte[Constants.PACKET_SIZE];
-            int b = USB.Find_First2(USB.Check_Devices(LocalConstants.ZentevoVendorID));
+            int pid = USB.Find_First2(USB.Check_Devices(LocalConstants.ZentevoVendorID));
             mv.BringIntoView();
             mv.Focus();
             System.Windows.Forms.Application.DoEvents();
@@ -224,9 +224,9 @@ namespace MELSALIX
                 // The result of the device search decides the path: the bootloader's id programs at
                 // once, a higher id first sends CMD_JMP_BOOTLOADER and searches again after two
                 // seconds, and a lower one aborts with the button instructions.
-                if (b != LocalConstants.bootloaderProductID)
+                if (pid != LocalConstants.bootloaderProductID)
                 {
-                    if (b > LocalConstants.bootloaderProductID)
+                    if (pid > LocalConstants.bootloaderProductID)
                     {
                         TextViewer = "\nWaiting to enter bootloader..\n";
                         data[0] = Constants.CMD_REPORT_ID;
@@ -234,7 +234,7 @@ namespace MELSALIX
                         data[2] = Constants.CMD_JMP_BOOTLOADER;
                         USB.Write(ref data);
                         Thread.Sleep(2000);
-                        b = vm.Check_Connected(true, true);
+                        pid = vm.Check_Connected(true, true);
                     }
                     else
                     {
@@ -255,10 +255,10 @@ namespace MELSALIX
                 // is searched for again.
                 Force_Bootloader_Reset();
                 System.Threading.Thread.Sleep(5000);
-                b = vm.Check_Connected(true, true);
+                pid = vm.Check_Connected(true, true);
                 // A result below 6 after the reset means the unit did not come back, and the
                 // timer stays stopped.
-                if (b < 6)
+                if (pid < 6)
                 {
                     TextViewer += "\nCould not re-connect\nPlease restart this application.\n";
                 }

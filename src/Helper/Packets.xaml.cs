@@ -8,14 +8,14 @@ namespace MELSALIX.Helper
     public partial class Packets : Window
     {
 
-        ViewModel.MainViewModel win;
+        ViewModel.MainViewModel vm;
         bool reallyClose = false;
 
 
 
-        public Packets(ViewModel.MainViewModel _win)
+        public Packets(ViewModel.MainViewModel _vm)
         {
-            win = _win;
+            vm = _vm;
             InitializeComponent();
            
             
@@ -27,7 +27,7 @@ namespace MELSALIX.Helper
         /// </summary>
         private void Window_Closing(object sender, CancelEventArgs e)
         {
-            win.Debug_Win_IsChecked = false;
+            vm.Debug_Win_IsChecked = false;
             if (!reallyClose)
                 e.Cancel = true;
         }

@@ -510,33 +510,32 @@ namespace MELSALIX.Helper
             if (!USB.Connected) return null;
             Stream decompressed;
 
-            // This variable holds a flash address, not a length. An image_number outside 0..3
-            // reads the fourth slot.
-            int size = Constants.FLASH_SETTINGS_LOCATION_4;
+            // An image_number outside 0..3 reads the fourth slot.
+            int address = Constants.FLASH_SETTINGS_LOCATION_4;
             byte[] data_out = new byte[Constants.FLASH_SETTINGS_SIZE];
             switch (image_number)
             {
                 case 0:
-                    size = Constants.FLASH_SETTINGS_LOCATION_1;
+                    address = Constants.FLASH_SETTINGS_LOCATION_1;
                     break;
 
                 case 1:
-                    size = Constants.FLASH_SETTINGS_LOCATION_2;
+                    address = Constants.FLASH_SETTINGS_LOCATION_2;
                     break;
 
                 case 2:
-                    size = Constants.FLASH_SETTINGS_LOCATION_3;
+                    address = Constants.FLASH_SETTINGS_LOCATION_3;
                     break;
 
                 case 3:
-                    size = Constants.FLASH_SETTINGS_LOCATION_4;
+                    address = Constants.FLASH_SETTINGS_LOCATION_4;
                     break;
 
             }
           
             // The slot is always read at its full FLASH_SETTINGS_SIZE. The unzip step has to cope
             // with trailing padding after the compressed data.
-            bool resp =Utils.GetFlash((uint)size, ref data_out, Constants.FLASH_SETTINGS_SIZE, Utils.Flash_Device.EE_DEVICE_0, false);
+            bool resp =Utils.GetFlash((uint)address, ref data_out, Constants.FLASH_SETTINGS_SIZE, Utils.Flash_Device.EE_DEVICE_0, false);
             if (resp == false) return null;
 
             // Blank or corrupt slot contents make the unzip throw. This becomes null, which

@@ -14,17 +14,17 @@ namespace MELSALIX.Plot
         /// <returns></returns>
         public override string FormatCursorLabel(IComparable dataValue)
         {
-            double iFreq = Convert.ToDouble(dataValue);
+            double freq = Convert.ToDouble(dataValue);
 
             // From 1000 upward the value is shown in thousands with one decimal. 1500 becomes
             // "1.5k", and 999 stays "999.0". The decimal separator follows the current culture.
-            if (iFreq >= 1000)
+            if (freq >= 1000)
             {
-                return string.Format("{0:f1}{1}", iFreq / 1000.0, "k");
+                return string.Format("{0:f1}{1}", freq / 1000.0, "k");
             }
             else
             {
-                return string.Format(@"{0:f1}", iFreq);
+                return string.Format(@"{0:f1}", freq);
             }
         }
 
@@ -37,17 +37,17 @@ namespace MELSALIX.Plot
         /// <returns></returns>
         public override string FormatLabel(IComparable dataValue)
         {
-            double iFreq = Convert.ToDouble(dataValue);
+            double freq = Convert.ToDouble(dataValue);
 
-            if (iFreq >= 1000)
+            if (freq >= 1000)
             {
                 // Rounds to whole thousands, so 1500 also reads "2K". All major ticks above 1000
                 // are whole thousands, so axis labels stay exact.
-                return string.Format("{0:f0}{1}", iFreq / 1000.0, "K");
+                return string.Format("{0:f0}{1}", freq / 1000.0, "K");
             }
             else
             {
-                return iFreq.ToString(@"f0");
+                return freq.ToString(@"f0");
             }
         }
     }
