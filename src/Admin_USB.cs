@@ -407,10 +407,7 @@ namespace MELSALIX
             vm.timer.Stop();
             // Reset report: 65 bytes, byte 0 is 0x00 and the command sits in bytes 1 and 2; the
             // remaining bytes stay zero.
-            var ba = new byte[Constants.PACKET_SIZE];
-            ba[0] = Constants.CMD_REPORT_ID;
-            ba[1] = Constants.CMD_START;
-            ba[2] = Constants.CMD_RESET;
+            var ba = Utils.New_Report(Constants.CMD_RESET);
 
             if (!USB.Write(ref ba))
             {

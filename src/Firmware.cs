@@ -146,11 +146,8 @@ namespace MELSALIX
                 var data = Utils.StringToByteArray(_i2c_data);
                 OnPropertyChanged("I2C_Data");
 
-                byte[] dataout = new byte[Constants.PACKET_SIZE];
+                byte[] dataout = Utils.New_Report(Constants.CMD_WRITE_IC1);
 
-                dataout[0] = Constants.CMD_REPORT_ID;
-                dataout[1] = Constants.CMD_START;
-                dataout[2] = Constants.CMD_WRITE_IC1;
                 dataout[3] = I2C_Address;
                 dataout[4] = (byte)data.Length;
                 // The frame uses offsets 5 to 64, so at most 60 data bytes fit.
@@ -172,10 +169,7 @@ namespace MELSALIX
 
         void Force_Bootloader_Reset()
         {
-            byte[] data = new byte[Constants.PACKET_SIZE];
-            data[0] = Constants.CMD_REPORT_ID;
-            data[1] = Constants.CMD_START;
-            data[2] = Constants.CMD_START_APP;
+            byte[] data = Utils.New_Report(Constants.CMD_START_APP);
             USB.Write(ref data);
 
         }
@@ -211,7 +205,6 @@ namespace MELSALIX
                 DarkMessageBox.Show("You have more than one device connected", "Warning");
                 return false;
             }
-            byte[] data = new byte[Constants.PACKET_SIZE];
             int pid = USB.Find_First2(USB.Check_Devices(LocalConstants.ZentevoVendorID));
             mv.BringIntoView();
             mv.Focus();
@@ -229,9 +222,7 @@ namespace MELSALIX
                     if (pid > LocalConstants.bootloaderProductID)
                     {
                         TextViewer = "\nWaiting to enter bootloader..\n";
-                        data[0] = Constants.CMD_REPORT_ID;
-                        data[1] = Constants.CMD_START;
-                        data[2] = Constants.CMD_JMP_BOOTLOADER;
+                        byte[] data = Utils.New_Report(Constants.CMD_JMP_BOOTLOADER);
                         USB.Write(ref data);
                         Thread.Sleep(2000);
                         pid = vm.Check_Connected(true, true);
@@ -336,7 +327,6 @@ namespace MELSALIX
             lastErased = uint.MaxValue;
             lineNumber = 0;
             count = 0;
-            byte[] data = new byte[Constants.PACKET_SIZE];
             try
             {
                 ms.Position = 0;
@@ -419,9 +409,7 @@ namespace MELSALIX
             }
             // The completion text and the CMD_START_APP command follow only a run without failure.
             TextViewer += "\nProgramming complete!\n";
-            data[0] = Constants.CMD_REPORT_ID;
-            data[1] = Constants.CMD_START;
-            data[2] = Constants.CMD_START_APP;
+            byte[] data = Utils.New_Report(Constants.CMD_START_APP);
             if (!Simulate)
                 USB.Write(ref data);
             Thread.Sleep(2000);
@@ -436,15 +424,13 @@ namespace MELSALIX
         /// </summary>
         private bool ProgramData(uint StartAddress, uint EndAddress, ushort Count, byte[] Data)
         {
-            byte[] data = new byte[Constants.PACKET_SIZE];
+            byte[] data;
             byte[] result;
             if ((StartAddress & 0x00FFFF00) != lastErased)
             {
                 lastErased = StartAddress & 0x00FFFF00;
                 TextViewer += string.Format("\r\nProgram: 0x{0:X4}", lastErased);
-                data[0] = Constants.CMD_REPORT_ID;
-                data[1] = Constants.CMD_START;
-                data[2] = Constants.CMD_Erase_Address;
+                data = Utils.New_Report(Constants.CMD_Erase_Address);
                 data[3] = (byte)(lastErased >> 24);
                 data[4] = (byte)(lastErased >> 16);
                 data[5] = (byte)(lastErased >> 8);
@@ -468,11 +454,7 @@ namespace MELSALIX
                         return false;
                 }
             }
-            // Every report is 65 bytes with a leading zero byte, followed by 0xA5 and the command
-            // code, which matches the other commands in this class.
-            data[0] = Constants.CMD_REPORT_ID;
-            data[1] = Constants.CMD_START;
-            data[2] = Constants.CMD_Bytes_Program;
+            data = Utils.New_Report(Constants.CMD_Bytes_Program);
             data[3] = (byte)(StartAddress >> 24);
             data[4] = (byte)(StartAddress >> 16);
             data[5] = (byte)(StartAddress >> 8);
@@ -765,10 +747,7 @@ namespace MELSALIX
         /// </summary>
         private void Execute_Start_Bootloader(object obj)
         {
-            byte[] data = new byte[Constants.PACKET_SIZE];
-            data[0] = Constants.CMD_REPORT_ID;
-            data[1] = Constants.CMD_START;
-            data[2] = Constants.CMD_JMP_BOOTLOADER;
+            byte[] data = Utils.New_Report(Constants.CMD_JMP_BOOTLOADER);
             if (USB.Write(ref data))
                 TextViewer = "\nWaiting to enter bootloader..\n";
         }

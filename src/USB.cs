@@ -352,12 +352,9 @@ namespace MELSALIX
             if (!Connected) return false;
             try
             {
-                byte[] array = new byte[Constants.PACKET_SIZE];
                 // Byte 0 is the HID report id; payload A5 CC follows in bytes 1-2, and the other
                 // 62 bytes stay zero.
-                array[0] = Constants.CMD_REPORT_ID;
-                array[1] = Constants.CMD_START;
-                array[2] = Constants.CMD_ACK;
+                byte[] array = Utils.New_Report(Constants.CMD_ACK);
                 return Write(ref array);
             }
             catch
